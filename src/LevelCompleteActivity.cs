@@ -69,6 +69,7 @@ public class LevelCompleteActivity : PopUpActivityBase
 		// here.
 		int finalGrowScore = _startScore + _plusScore;
 		Pi.G.SetVar("GrowScore", finalGrowScore.ToString());
+		Pi.G.SetVar("TimeBarFilledAmount", 0f);
 	}
 	
 	public void HandleNextLevelClick()

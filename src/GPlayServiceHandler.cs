@@ -1,0 +1,1 @@
+public delegate void GPlayServiceHandler(bool success, string id);
