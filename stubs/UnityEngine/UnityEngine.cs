@@ -152,7 +152,7 @@ namespace UnityEngine
 						}
 					}
 				}
-				Coroutines.RemoveAll(coroutine => coroutine.Done);
+				Coroutines.RemoveAll(coroutine => coroutine.Done || !GameObject.All.Contains(coroutine.Owner.gameObject));
 				foreach(Coroutine coroutine in Coroutines.ToArray()){
 					if(GameObject.All.Contains(coroutine.Owner.gameObject)){
 						coroutine.Step();
