@@ -25,6 +25,7 @@ public class Program
 	public static void Handle(string line)
 	{
 		string[] words = line.Split(' ');
+		GameObject target = GameObject.Find(words[0]);
 		try{
 			if(line == "back"){
 				Input.PressBack();
@@ -39,8 +40,8 @@ public class Program
 				Variables.CurrentLevel.Score = int.Parse(words[1]);
 				Variables.CurrentLevel.TimeRemain = float.Parse(words[2]);
 				Pi.G.App.PushActivity(GameObject.Find(words[0] == "win" ? "LevelComplete" : "GameOver").GetComponent<Pi.PiActivity>());
-			}else if(words.Length == 2 && GameObject.Find(words[0]) != null && GameObject.Find(words[0]).activeSelf){
-				GameObject.Find(words[0]).SendMessage(words[1]);
+			}else if(words.Length == 2 && target != null && target.activeSelf){
+				target.SendMessage(words[1]);
 			}else{
 				throw new ArgumentException("can't follow: " + line);
 			}
