@@ -95,9 +95,6 @@ public class MainMenuFragment : MenuFragmentBase
 		
 		// The handler clears itself and calls the callback whether sign-in succeeded or not.
 		GPlayService.OnAuthenticate = (o, s) => {
-			if(o){
-				GPlayService.ShowLeaderboard(null);
-			} 
 			GPlayService.OnAuthenticate = null;
 			callback();
 		};
