@@ -44,11 +44,11 @@ public class MainMenuFragment : MenuFragmentBase
 	
 	void SwitchToDifficultyMenu()
 	{
-		Pi.PiActivity.FragmentTransaction xAct = Activity.StartTransaction();
-		xAct.Remove(this);
-		xAct.Add(Activity.GetFragment("DifficultyMenu"));
-		xAct.AddToBackStack();
-		xAct.Commit();
+		Pi.PiActivity.FragmentTransaction transaction = Activity.StartTransaction();
+		transaction.Remove(this);
+		transaction.Add(Activity.GetFragment("DifficultyMenu"));
+		transaction.AddToBackStack();
+		transaction.Commit();
 	}
 	
 	public void HandleLeaderboardClick() 
