@@ -60,7 +60,7 @@ public class LevelCompleteActivity : PopUpActivityBase
 			float timeRemain = currentLevel.TimeRemain * (1 - elapsed / duration);
 			Pi.G.SetVar("TimeBarFilledAmount", timeRemain / currentLevel.TimeLimit);
 			
-			int growScore = Mathf.FloorToInt(_startScore + (float)(elapsed/duration) * _plusScore);
+			int growScore = Mathf.FloorToInt(_startScore + elapsed/duration * _plusScore);
 			Pi.G.SetVar("GrowScore", growScore.ToString());
 			yield return null;
 		}

@@ -80,7 +80,7 @@ public class MainMenuFragment : MenuFragmentBase
 				callBack();
 				GPlayService.OnReportScore = null;
 			};
-			GPlayService.ReportScore(GLeaderboard.StarScore, (long)bestScore);
+			GPlayService.ReportScore(GLeaderboard.StarScore, bestScore);
 		}else{
 			callBack();
 		}
