@@ -46,8 +46,7 @@ public class GameOverActivity : PopUpActivityBase
 		
 		StartCoroutine(FadeIn(1.7f, 0.8f));
 		
-		Vector3 position = 1440f * Vector3.right;
-		MainObject.transform.localPosition = position;
+		MainObject.transform.localPosition = 1440f * Vector3.right;
 	}
 	
 	public void HandleRestart()
